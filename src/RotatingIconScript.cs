@@ -144,10 +144,9 @@ public class RotatingIconScript : MonoBehaviour
 
                 randomNumberForIcon = UnityEngine.Random.Range(0, finalIconList.Count);
 
-            // The draw is an index into finalIconList from 0 to Count-1, while the server keys are
-            // numbered 1 to 6, so this builds the key from that index; a false flag redraws
-            // recursively.
-            if (Convert.ToBoolean(Server.instance.ServerObject["parameters"]["Is_icon" + randomNumberForIcon + "_on"].ToString()))
+            // The draw is an index into finalIconList; the server keys are numbered 1 to 6 by the
+            // icon's place in iconList. A false flag redraws recursively.
+            if (Convert.ToBoolean(Server.instance.ServerObject["parameters"]["Is_icon" + (iconList.IndexOf(finalIconList[randomNumberForIcon]) + 1) + "_on"].ToString()))
                 {
 
                     iconSprite.GetComponent<SpriteRenderer>().sprite = finalIconList[randomNumberForIcon].texture;

@@ -10,6 +10,7 @@ public class Server : MonoBehaviour
 	public static event  DataRecived OnDataRecived;
 	public static event DataReciveFailed OnDataFailedToRecive;
 	public bool Isreviewed;
+	public string url = "https://adserver.example/adserver/public/application/638";
 	JObject _serverObject;
 	
 	public JObject ServerObject
@@ -59,7 +60,7 @@ public class Server : MonoBehaviour
 	// Use this for initialization
 	void Start () 
 	{
-		WWW www = new WWW ("https://adserver.example/adserver/public/application/638");
+		WWW www = new WWW (url);
                
 		StartCoroutine(WaitForRequest(www));
 	}

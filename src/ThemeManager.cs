@@ -16,7 +16,7 @@ public class ThemeManager : MonoBehaviour {
 	private string Reset;
 	private string remainingtime;
 	private DateTime oldDate;
-	void Start () {
+	void Awake () {
 	
 		txtBonusTimerMsg.text = " ";
 		// On the first run the current time is stored as the bonus timer start. Later starts keep
