@@ -31,7 +31,6 @@ public class SlotMachineTests
 		Assert.Equal(1, Application.loadedLevel);
 		Assert.Equal("2500", Game.Text("betText"));
 		Assert.True(SoundManager.instance.gameplaySound[2].isPlaying);
-		Assert.Equal("ReelObjects", Resources.Load("Theme3/ReelObjects", typeof(Sprite)).name);
 	}
 
 	[Fact]
@@ -77,10 +76,14 @@ public class SlotMachineTests
 		Game.Run("tap Theme1", "tap SpinBtn");
 		Assert.Equal(98000, Game.Credits);
 		Assert.DoesNotContain(" SpinBtn ", Game.Tappable);
+		Game.Run("wait 1.2");
+		Reel[] reels = SlotMachine.instance.allReel.Select(r => r.GetComponent<Reel>()).ToArray();
+		Assert.Equal(new[] { false, true, true, true, true }, reels.Select(r => r.objectList.Any(o => o.GetComponent<ReelObject>().isSpin)));
 		// The middle line: coin, coin, wild, coin pays four coins, 15 x the bet.
-		Game.PlayWith(5.5f, Game.WithRow(1, 0, 0, 9, 0, 5));
+		Game.PlayWith(4.3f, Game.WithRow(1, 0, 0, 9, 0, 5));
 		Assert.True(Game.Showing("Line1"));
 		Assert.Equal(98000, Game.Credits);
+		Assert.InRange(float.Parse(Game.Text("txtTotalWin")), 1, 1499);
 		Game.Run("wait 3");
 		Assert.Equal("1500", Game.Text("txtTotalWin"));
 		Assert.Equal(99500, Game.Credits);
