@@ -32,7 +32,7 @@ namespace UnityEngine
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
 		{
 			Object copy = Engine.Instantiate(original);
-			((copy as GameObject) ?? ((Component)copy).gameObject).transform.position = position;
+			Engine.Owner(copy).transform.position = position;
 			return copy;
 		}
 		public static Object FindObjectOfType(Type type) { return Engine.FindObjectOfType(type); }
