@@ -38,7 +38,8 @@ public class MainScript : MonoBehaviour {
 
         for (int i = 0; i < displayMoneyText.Length; i++)
         {
-            displayMoneyText[i].transform.parent.gameObject.GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, 1);
+            displayMoneyText[i].transform.parent.gameObject.GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, 0.3f);
+            displayMoneyText[i].transform.GetComponent<tk2dTextMesh>().color = new Color(1, 1, 1, 0.3f);
         }
     }
 

@@ -61,9 +61,8 @@ public class MenuController : MonoBehaviour {
 	
 	public void OnBetIncrease(){
 		SoundManager.instance.PlayButtonClickSound();
-		// The column bound is betList.Length, which is the number of rows, so rows are taken to be
-		// as long as that.
-		if (GLOBAL.selectedbetIndex < CONSTANT.betList.Length - 1) {
+		// The column bound is the length of this level's row.
+		if (GLOBAL.selectedbetIndex < CONSTANT.betList[getFirstIndex()].Length - 1) {
 			// The step is only taken when the next bet falls within this level's min..max;
 			// otherwise the index stays where it is.
 			if(CONSTANT.betList[getFirstIndex()][GLOBAL.selectedbetIndex + 1] >= getMinBetValue() && CONSTANT.betList[getFirstIndex()][GLOBAL.selectedbetIndex + 1] <= getMaxBetValue())
@@ -85,8 +84,8 @@ public class MenuController : MonoBehaviour {
 				GLOBAL.selectedbetIndex --;
 		}
 		else {
-			if(CONSTANT.betList[getFirstIndex()][CONSTANT.betList.Length - 1] >= getMinBetValue() && CONSTANT.betList[getFirstIndex()][CONSTANT.betList.Length - 1] <= getMaxBetValue())
-				GLOBAL.selectedbetIndex =  CONSTANT.betList.Length - 1;
+			if(CONSTANT.betList[getFirstIndex()][CONSTANT.betList[getFirstIndex()].Length - 1] >= getMinBetValue() && CONSTANT.betList[getFirstIndex()][CONSTANT.betList[getFirstIndex()].Length - 1] <= getMaxBetValue())
+				GLOBAL.selectedbetIndex =  CONSTANT.betList[getFirstIndex()].Length - 1;
 		}
 		GLOBAL.selectedbet = CONSTANT.betList[getFirstIndex()][GLOBAL.selectedbetIndex];
 		DisplayBet ();
@@ -106,7 +105,7 @@ public class MenuController : MonoBehaviour {
 	{
 		SoundManager.instance.PlayButtonClickSound();
 		if (AutoSpinMenu.activeSelf) {
-			AutoSpinMenu.SetActive (true);
+			AutoSpinMenu.SetActive (false);
 		} else {
 			AutoSpinMenu.SetActive (true);
 			setButtonsAccordingly();

@@ -48,7 +48,7 @@ public class ProgressBar : MonoBehaviour {
 
 	IEnumerator IncreseProgress(){
 		yield return new WaitForSeconds(1.3f);
-		float finalBet = CONSTANT.betList [MenuController.Instance.getFirstIndex()] [CONSTANT.betList.Length - 1];
+		float finalBet = CONSTANT.betList [MenuController.Instance.getFirstIndex()] [CONSTANT.betList [MenuController.Instance.getFirstIndex()].Length - 1];
 		// Each win adds bet / (top bet of the row × 25), so a bet at the top of its row fills the
 		// bar in 25 wins.
 		progress = GLOBAL.selectedbet/(finalBet * 25);

@@ -19,8 +19,7 @@ public class RotatingIconScript : MonoBehaviour
 	// Use this for initialization
 	void Start ()
     {
-        // Static events; only the success handler is removed in OnDisable, so the failure handler
-        // stays subscribed.
+        // Static events; both handlers are removed in OnDisable.
         Server.OnDataRecived += new Server.DataRecived(Server_OnDataRecived);
         Server.OnDataFailedToRecive += new Server.DataReciveFailed(Server_OnDataFailedToRecive);
     }
@@ -175,5 +174,6 @@ public class RotatingIconScript : MonoBehaviour
     void OnDisable()
     {
         Server.OnDataRecived -= new Server.DataRecived(Server_OnDataRecived);   
+        Server.OnDataFailedToRecive -= new Server.DataReciveFailed(Server_OnDataFailedToRecive);
     }
 }

@@ -177,6 +177,7 @@ public class SlotMachine : MonoBehaviour
         // CalculateCredit.
         if (!GLOBAL.isFreeSpinRunning && !isEnoughCredit())
         {
+            StopSlotMachine();
             enableSpinBtn();
             print("Not Enough Money");
             displayInappPanel();

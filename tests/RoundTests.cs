@@ -100,6 +100,7 @@ public class RoundTests
 
 		Game.Run("wait 6");
 		Game.SpinWith(BonusWithCoins, 10);
+		Assert.Equal(0.3f, Game.Find("Rung1").GetComponent<SpriteRenderer>().color.a);
 		for (int i = 0; i < 11; i++) Guess("Higher");
 		Assert.Equal("40000", Game.Text("BonusText"));
 		Guess("Higher");

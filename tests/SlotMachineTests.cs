@@ -179,6 +179,14 @@ public class SlotMachineTests
 		Assert.Equal(100000 - 5 * 2000, Game.Credits);
 		Assert.Contains(" SpinBtn ", Game.Tappable);
 		Assert.False(Game.Showing("StopBtn"));
+
+		// Credit running short ends the series.
+		GLOBAL.totalCredit = 5000;
+		Game.Run("tap AutoSpin", "tap Auto5");
+		Game.PlayWith(30, Game.NoWin);
+		Assert.True(Game.Showing("InAppManager"));
+		Assert.False(Game.Showing("StopBtn"));
+		Assert.Equal(0, GLOBAL.autoSpin);
 	}
 
 	[Fact]
