@@ -108,7 +108,7 @@ public class Reel : MonoBehaviour {
         reelObject.transform.parent             = this.transform;
         // Swaps in the sprite of the same name from the current theme folder; imgPath is only set
         // in InitializeObjects, so that must run first.
-        Sprite loadedSprite = Resources.Load(imgPath + "" + reelObject.GetComponent<SpriteRenderer>().sprite.name, typeof(Sprite)) as Sprite;
+        Sprite loadedSprite = Resources.Load(imgPath + reelObject.GetComponent<SpriteRenderer>().sprite.name, typeof(Sprite)) as Sprite;
         reelObject.GetComponent<SpriteRenderer>().sprite = loadedSprite;
         reelObject.transform.GetComponent<ReelObject>().isSpin              = isMoving;
         reelObject.transform.GetComponent<ReelObject>().objectSpeed         = reelSpeed;

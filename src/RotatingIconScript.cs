@@ -151,7 +151,7 @@ public class RotatingIconScript : MonoBehaviour
                     iconSprite.GetComponent<SpriteRenderer>().sprite = finalIconList[randomNumberForIcon].texture;
                     linkToOpen = finalIconList[randomNumberForIcon].link;
                     iconSprite.gameObject.SetActive(true);
-                Debug.Log(("Rotating Icon: showRandomIcon() : Icon is Active"));
+                Debug.Log("Rotating Icon: showRandomIcon() : Icon is Active");
             }
                 else
                 {

@@ -156,16 +156,16 @@ public class SlotMachine : MonoBehaviour
         // Theme art is loaded from Resources/Theme<n>/ under the same sprite names. Buttons come
         // from its Buttons/ subfolder. A missing asset leaves the sprite null.
         imgPath = "Theme" + GLOBAL.selectedTheme + "/";
-        Sprite newSprite = Resources.Load(imgPath + string.Empty + transform.GetComponent<SpriteRenderer>().sprite.name, typeof(Sprite)) as Sprite;
+        Sprite newSprite = Resources.Load(imgPath + transform.GetComponent<SpriteRenderer>().sprite.name, typeof(Sprite)) as Sprite;
         transform.GetComponent<SpriteRenderer>().sprite = newSprite;
-        newSprite = Resources.Load(imgPath + string.Empty + buttomBG.GetComponent<SpriteRenderer>().sprite.name, typeof(Sprite)) as Sprite;
+        newSprite = Resources.Load(imgPath + buttomBG.GetComponent<SpriteRenderer>().sprite.name, typeof(Sprite)) as Sprite;
         buttomBG.GetComponent<SpriteRenderer>().sprite = newSprite;
 
         imgPath = "Theme" + GLOBAL.selectedTheme + "/";
         imgPath = imgPath + "Buttons/";
         foreach (var element in MenuSpriteList)
         {
-            Sprite newSprite1 = Resources.Load(imgPath + string.Empty + element.sprite.name, typeof(Sprite)) as Sprite;
+            Sprite newSprite1 = Resources.Load(imgPath + element.sprite.name, typeof(Sprite)) as Sprite;
             element.sprite = newSprite1;
         }
     }
@@ -823,15 +823,13 @@ public class SlotMachine : MonoBehaviour
         instructionPanel.SetActive(true);
         SoundManager.instance.PlayInstructionSceneSound();
     }
-    static Action<bool> jo;
     private static void ReportScore(long score, string leaderboardID)
     {
         Debug.Log("Reporting score " + score + " on leaderboard " + leaderboardID);
-        Action<bool> action = (bool success) =>
+        Social.ReportScore(score, leaderboardID, (bool success) =>
         {
             Debug.Log(success ? "Reported score successfully" : "Failed to report score");
-        };
-        Social.ReportScore(score, leaderboardID, action);
+        });
     }
 
     void OnApplicationQuit()

@@ -146,7 +146,7 @@ public class ThemeManager : MonoBehaviour {
 		// These are set after the wait, so they hold the previous tick's values.
 		hour = remainingTime.Hours;
 		min = remainingTime.Minutes;
-		sec = remainingTime.Seconds;;
+		sec = remainingTime.Seconds;
 	}
 	
 	void OnApplicationPause(bool pauseStatus)
